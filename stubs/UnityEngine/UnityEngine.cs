@@ -18,8 +18,7 @@ namespace UnityEngine
         public static bool operator ==(Object a, Object b) => ReferenceEquals(a, b) || !a && !b;
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static void Destroy(Object o) => o.destroyed = true;
-        public static T FindObjectOfType<T>() where T : Object =>
-            Engine.objects.SelectMany(g => g.components).OfType<T>().FirstOrDefault(c => c);
+        public static T FindObjectOfType<T>() where T : Object => Engine.All<T>().FirstOrDefault();
     }
 
     public class GameObject : Object
@@ -241,7 +240,7 @@ namespace UnityEngine
             }
         }
 
-        static List<T> All<T>() where T : Component => objects.SelectMany(g => g.components).OfType<T>().Where(c => c).ToList();
+        internal static List<T> All<T>() where T : Object => objects.SelectMany(g => g.components).OfType<T>().Where(c => c).ToList();
 
         // Unity's messages are private methods found by name; an exception is logged and the frame goes on.
         static void Call(MonoBehaviour m, string message)
