@@ -169,7 +169,7 @@ public class LionControll : MonoBehaviour {
                 if(lionRun)
                 {
                     speed = 2;
-                    velocity.y = speed * moveSetting.currentVel * Mathf.Clamp(forwardInput, -1f, 1f) + moveSetting.jumpForwardVel;
+                    velocity.z = speed * moveSetting.currentVel * Mathf.Clamp(forwardInput, -1f, 1f) + moveSetting.jumpForwardVel;
                     LionSkin.GetComponent<Animation>().CrossFade("Goat_run");
                     LionSkin.GetComponent<Animation>()["Goat_run"].speed = 1;
                     lionaudiocontrol = GetComponent<GamePlay>().PlayerVehicle.GetComponent<lionAudioControl>();

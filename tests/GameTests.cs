@@ -27,6 +27,9 @@ public class GameTests
         Engine.Run(0.5f);
         Assert.True(Lion.position.z > 5);
         Assert.Equal("Goat_run", Clip);
+        // Running off a ledge, it falls back to the ground.
+        Lion.position += Vector3.up;
+        AssertRestsOnTheGround();
 
         scene.controls.MoveEnd();
         var stop = Lion.position;
