@@ -295,10 +295,12 @@ public class LionControll : MonoBehaviour {
         {
             return;
         }
-        float dist2 = 0;
-        dist2 = Vector3.Distance(GetClosestEnemy(GetComponent<GamePlay>().parkingArea).position, transform.position);
-        // Beyond 6 units the press becomes a jump. jumpAxis stays 1 until JumpInputDone or
-        // Attack_2_done resets it.
+        float dist2 = Mathf.Infinity;
+        Transform closest = GetClosestEnemy(GetComponent<GamePlay>().parkingArea);
+        if (closest != null)
+            dist2 = Vector3.Distance(closest.position, transform.position);
+        // Beyond 6 units, or with no prey left, the press becomes a jump. jumpAxis stays 1 until
+        // JumpInputDone or Attack_2_done resets it.
         if (dist2 > 6)
         {
             inputSetting.jumpAxis = 1;

@@ -79,6 +79,13 @@ public class GameTests
 
         scene.controls.Attack_2_done(null);
         AssertRestsOnTheGround();
+
+        // With no prey left the press jumps too.
+        Object.Destroy(scene.prey[1]);
+        Object.Destroy(scene.prey[2]);
+        scene.controls.Attack_2(null);
+        Engine.Run(0.5f);
+        Assert.True(Lion.position.y > 0);
     }
 
     [Fact]
