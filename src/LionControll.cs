@@ -100,6 +100,7 @@ public class LionControll : MonoBehaviour {
             {
                 runing = false;
                 currentRunTime = 0;
+                speed = 1;
             }
 
         }
@@ -403,7 +404,7 @@ public class LionControll : MonoBehaviour {
         if ((speed == 1) && (totalRun >0)&&(!runing))
         {
             runing = true;
-            totalRun++;
+            totalRun--;
             speed = 2;
         }
         else

@@ -106,6 +106,11 @@ public class GameTests
         scene.controls.updateRace();
         scene.controls.Race1();
         Assert.Equal(2 * walk, Walked(), 3);
+
+        // The sprint uses the run up: after it ends the next press walks.
+        Engine.Run(8);
+        scene.controls.Race1();
+        Assert.Equal(walk, Walked(), 3);
     }
 
     [Fact]
