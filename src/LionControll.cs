@@ -380,7 +380,8 @@ public class LionControll : MonoBehaviour {
         Debug.Log("end");
         if (speed == 1)
         {
-            LionSkin.GetComponent<Animation>().CrossFade("goat_ideal");
+            if (LionSkin != null)
+                LionSkin.GetComponent<Animation>().CrossFade("goat_ideal");
             inputSetting.forwardAxis = 0;
             inputSetting.turnAxis = 0;
             moveSetting.currentVel = 0;

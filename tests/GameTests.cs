@@ -21,9 +21,13 @@ public class GameTests
     [Fact]
     public void StickRunsAndStopsTheLionAndTheKeyboardTurnsIt()
     {
+        // Released before the controls start, the stick leaves the lion still.
         scene.controls.Move(new Vector2(0, 1));
+        Engine.Run(0.5f);
+        scene.controls.MoveEnd();
         Engine.Run(1);
         Assert.Equal(Vector3.zero, Lion.position);
+        scene.controls.Move(new Vector2(0, 1));
         Engine.Run(0.5f);
         Assert.True(Lion.position.z > 5);
         Assert.Equal("Goat_run", Clip);
