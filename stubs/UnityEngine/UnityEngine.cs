@@ -262,8 +262,3 @@ namespace UnityEngine.EventSystems
 {
     public class BaseEventData { }
 }
-
-namespace UnityEngine.Video
-{
-    public class VideoPlayer { }
-}
