@@ -136,7 +136,7 @@ public class LionControll : MonoBehaviour {
     {
         attacked = false;
        if (Lion == null)
-            Lion = transform.parent.transform;
+            Lion = transform.parent;
 
         LionSkin = Lion;
 
@@ -252,7 +252,7 @@ public class LionControll : MonoBehaviour {
             //not grounded so we should be falling
             velocity.y -= physSetting.downAccel;
 
-            moveSetting.jumpForwardVel = (moveSetting.jumpForwardVel > 0 )? moveSetting.jumpForwardVel -= physSetting.downAccel : 0;
+            moveSetting.jumpForwardVel = (moveSetting.jumpForwardVel > 0 )? moveSetting.jumpForwardVel - physSetting.downAccel : 0;
         }
     }
 
