@@ -295,13 +295,13 @@ public class LionControll : MonoBehaviour {
         {
             return;
         }
-        float dist2 = Mathf.Infinity;
+        float distance = Mathf.Infinity;
         Transform closest = GetClosestEnemy(GetComponent<GamePlay>().parkingArea);
         if (closest != null)
-            dist2 = Vector3.Distance(closest.position, transform.position);
+            distance = Vector3.Distance(closest.position, transform.position);
         // Beyond 6 units, or with no prey left, the press becomes a jump. jumpAxis stays 1 until
         // JumpInputDone or Attack_2_done resets it.
-        if (dist2 > 6)
+        if (distance > 6)
         {
             inputSetting.jumpAxis = 1;
             lion.attackMode =1;
